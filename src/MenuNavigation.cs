@@ -61,7 +61,8 @@ public class MenuNavigation : MonoBehaviour {
 
     void ProcessNext()
     {
-        if (controller.CurrentState == EState.MenuStart)
+        // The settings overlay opens over the start screen, so confirm there leaves settings first.
+        if (controller.CurrentState == EState.MenuStart && NMenu.Instance.State != NMenu.NMenuState.Settings)
         {
             MenuInterface.Instance.PlayButton_Click();
         }

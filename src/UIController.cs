@@ -32,8 +32,9 @@ public class UIController : MonoBehaviour
 	{
 		ChangeState(EState.EndUI);
 		
-		// Called whether won is true or false, and throws if no NGameMenu was found in Start.
-		nmenu.OnWon();
+		// Only a won game (the time ran out) is recorded as a win.
+		if (won)
+			nmenu.OnWon();
 	}
 
 	// Update is called once per frame

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class AIFollower : MonoBehaviour
+{
+	public AIMode BotMode;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ClipsShooter : MonoBehaviour
+{
+	public GameObject BulletPrefab;
+}

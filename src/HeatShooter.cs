@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class HeatShooter : MonoBehaviour
+{
+	public int Damage;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class HeatWeapon : MonoBehaviour
+{
+	public float CurrentHeat;
+	public float MaxHeat;
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public static class PlayerPrefsHelper
+{
+	public static int GetInt(string key, int defaultValue)
+	{
+		return PlayerPrefs.GetInt(key, defaultValue);
+	}
+
+	public static void SetInt(string key, int value)
+	{
+		PlayerPrefs.SetInt(key, value);
+	}
+}

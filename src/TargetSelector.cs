@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TargetSelector : MonoBehaviour
+{
+	public bool OnlyTargetPlayer;
+}
