@@ -24,7 +24,10 @@ public static class Program
 	}
 }
 
-/// <summary>The typed commands; each one but frames and show is followed by one frame.</summary>
+/// <summary>
+/// The typed commands. Each one but frames and show is followed by one frame, and by one more when
+/// that frame loaded a scene, so the new scene has started.
+/// </summary>
 public static class Commands
 {
 	const float FrameTime = 1f / 30;
@@ -61,7 +64,9 @@ public static class Commands
 				case "send": Find(a[1]).SendMessage(a[2], a.Length > 3 ? Argument(a[3]) : null); break;
 				default: Console.WriteLine("unknown command: " + a[0]); return;
 			}
+			int loads = EngineHost.SceneLoads;
 			Frames(1);
+			if (loads != EngineHost.SceneLoads) Frames(1);
 		}
 		catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException)
 		{
@@ -69,10 +74,10 @@ public static class Commands
 		}
 	}
 
-	/// <summary>An active object of that name; for show, an inactive one too.</summary>
+	/// <summary>An active object; for show, an inactive one too.</summary>
 	static GameObject Find(string name, bool inactive = false) =>
 		EngineHost.Objects.Where(go => go.name == name).OrderBy(go => !go.activeInHierarchy)
-			.FirstOrDefault(go => inactive || go.activeInHierarchy) ?? throw new ArgumentException("no active object named " + name);
+			.FirstOrDefault(go => inactive || go.activeInHierarchy) ?? throw new ArgumentException("no such object: " + name);
 
 	static object Argument(string text)
 	{
@@ -90,11 +95,9 @@ public static class Commands
 
 	static void Collide(GameObject a, GameObject b, float speed)
 	{
-		var point = (a.transform.position + b.transform.position) * 0.5f;
-		a.SendMessage("OnCollisionEnter", new Collision { gameObject = b, relativeVelocity = new Vector3(speed, 0, 0),
-			contacts = new[] { new ContactPoint { point = point } } });
-		b.SendMessage("OnCollisionEnter", new Collision { gameObject = a, relativeVelocity = new Vector3(-speed, 0, 0),
-			contacts = new[] { new ContactPoint { point = point } } });
+		var contacts = new[] { new ContactPoint { point = (a.transform.position + b.transform.position) * 0.5f } };
+		a.SendMessage("OnCollisionEnter", new Collision { gameObject = b, relativeVelocity = new Vector3(speed, 0, 0), contacts = contacts });
+		b.SendMessage("OnCollisionEnter", new Collision { gameObject = a, relativeVelocity = new Vector3(-speed, 0, 0), contacts = contacts });
 	}
 
 	static void Show(GameObject go)
@@ -103,7 +106,7 @@ public static class Commands
 			+ string.Join(", ", EngineHost.Objects.Where(c => c.transform.parent == go.transform).Select(c => c.name)));
 		foreach (var c in EngineHost.Components(go))
 		{
-			var fields = c.GetType().GetFields().Where(f => !f.IsStatic && !typeof(Delegate).IsAssignableFrom(f.FieldType));
+			var fields = c.GetType().GetFields().Where(f => !f.IsStatic);
 			Console.WriteLine("  " + c.GetType().Name + ": " + string.Join(", ", fields.Select(f => f.Name + "=" + Format(f.GetValue(c)))));
 		}
 	}

@@ -1,6 +1,5 @@
-// The host's part: the menu and level scenes, built in code from the game's classes and wired as the
-// Unity scenes wire them (inspector fields, button listeners, events). Sprites and clips are blank
-// placeholders.
+// The host's part: the menu and level scenes, built from the game's classes and wired as the Unity
+// scenes would be. Sprites and clips are blank placeholders.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
@@ -220,8 +219,7 @@ public static class Scenes
 		bots.MaxBots = 2;
 		bots.ShooterChance = 0.5f;
 		bots.SecondWeaponChance = 0.5f;
-		bots.AutoTargetChance = 0.5f;
-		bots.SArmorChance = bots.RArmorChance = 0.3f;
+		bots.SArmorChance = 0.5f;
 		for (int i = 0; i < 3; i++) Make("SpawnPoint" + i).transform.position = new Vector3(40 * i - 40, 0, 40);
 
 		var player = MakeCar("Player", null, "Player", GlobalConfig.CURRENT_SETUP, 100);

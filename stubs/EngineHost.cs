@@ -19,6 +19,7 @@ namespace UnityEngine
 		static bool holding;
 
 		public static IReadOnlyList<GameObject> Objects => objects;
+		public static int SceneLoads { get; private set; }
 		public static IReadOnlyList<Component> Components(GameObject go) => go.components;
 
 		public static void Setup(int width, int height, RuntimePlatform platform, bool editor, bool debugBuild, string prefsFile)
@@ -41,6 +42,7 @@ namespace UnityEngine
 		public static void LoadScene(int index)
 		{
 			holding = true;
+			SceneLoads++;
 			foreach (var go in objects.ToArray())
 				if (!go.transform.parent && !go.keep) Destroy(go);
 			invokes.RemoveAll(i => !i.Item1);
