@@ -76,8 +76,8 @@ public static class Commands
 
 	/// <summary>An active object; for show, an inactive one too.</summary>
 	static GameObject Find(string name, bool inactive = false) =>
-		EngineHost.Objects.Where(go => go.name == name).OrderBy(go => !go.activeInHierarchy)
-			.FirstOrDefault(go => inactive || go.activeInHierarchy) ?? throw new ArgumentException("no such object: " + name);
+		GameObject.Find(name) ?? (inactive ? EngineHost.Objects.FirstOrDefault(go => go.name == name) : null)
+		?? throw new ArgumentException("no such object: " + name);
 
 	static object Argument(string text)
 	{

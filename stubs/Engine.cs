@@ -26,7 +26,7 @@ namespace UnityEngine
 		public static void Log(object message) => Console.WriteLine(message);
 	}
 
-	public enum RuntimePlatform { LinuxPlayer, IPhonePlayer, Android, tvOS }
+	public enum RuntimePlatform { LinuxPlayer, tvOS }
 
 	public static class Application
 	{
