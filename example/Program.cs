@@ -60,7 +60,9 @@ public static class Commands
 					EngineHost.Touch(int.Parse(a[1]), Enum.Parse<TouchPhase>(a[2]), new Vector2(float.Parse(a[3]), float.Parse(a[4])));
 					break;
 				case "collide": Collide(Find(a[1]), Find(a[2]), float.Parse(a[3])); break;
-				case "spawn": BotManager.Instance.DoSpawn(Find(a[1]).transform); break;
+				case "spawn":
+					(BotManager.Instance ? BotManager.Instance : throw new ArgumentException("no bots in this scene")).DoSpawn(Find(a[1]).transform);
+					break;
 				case "send": Find(a[1]).SendMessage(a[2], a.Length > 3 ? Argument(a[3]) : null); break;
 				default: Console.WriteLine("unknown command: " + a[0]); return;
 			}

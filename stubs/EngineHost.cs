@@ -183,7 +183,8 @@ namespace UnityEngine
 
 		/// <summary>
 		/// Copies an object with its children and components. References inside the original point at the
-		/// copy's counterparts, serialized plain classes and event listeners are copied, not shared.
+		/// copy's counterparts; serialized plain classes and the listeners set on objects are copied, not
+		/// shared, and listeners added at run time as lambdas are left out, as in Unity.
 		/// </summary>
 		internal static Object Clone(Object original)
 		{
