@@ -42,11 +42,16 @@ public abstract class GameTest : IDisposable
 	protected string Log => log.ToString();
 
 	/// <summary>Writes the prefs file (after a first Play unless told otherwise) and loads a scene.</summary>
-	protected void Load(string scene = "menu", string prefs = "", bool played = true, bool editor = false,
-		RuntimePlatform platform = RuntimePlatform.LinuxPlayer)
+	protected void Load(string scene = "menu", string prefs = "", bool played = true, bool editor = false)
 	{
 		File.WriteAllText(Prefs, (played ? "FIRST_START_DONE=1\n" : "") + prefs);
-		EngineHost.Setup(1280, 720, platform, editor, false, Prefs);
+		Reload(scene, editor);
+	}
+
+	/// <summary>Reads the prefs file again, as a restarted game would, and loads a scene.</summary>
+	void Reload(string scene, bool editor = false)
+	{
+		EngineHost.Setup(1280, 720, RuntimePlatform.LinuxPlayer, editor, false, Prefs);
 		EngineHost.LoadScene(scene);
 	}
 
@@ -56,11 +61,9 @@ public abstract class GameTest : IDisposable
 		Run("frames 2");
 	}
 
-	/// <summary>Reads the prefs file again, as a restarted game would, and opens the menu.</summary>
 	protected void Restart()
 	{
-		EngineHost.Setup(1280, 720, RuntimePlatform.LinuxPlayer, false, false, Prefs);
-		EngineHost.LoadScene("menu");
+		Reload("menu");
 		Run("frames 2");
 	}
 
