@@ -9,14 +9,15 @@ public static class Program
 	public static void Main(string[] args)
 	{
 		string prefs = "playerprefs.txt";
-		bool editor = false;
+		bool editor = false, free = false;
 		for (int i = 0; i < args.Length; i++)
 		{
 			if (args[i] == "--prefs" && i + 1 < args.Length) prefs = args[++i];
 			else if (args[i] == "--editor") editor = true;
+			else if (args[i] == "--free") free = true;
 		}
 		EngineHost.Setup(1280, 720, RuntimePlatform.LinuxPlayer, editor, editor, prefs);
-		Scenes.Register();
+		Scenes.Register(free);
 		EngineHost.LoadScene("menu");
 		Commands.Frames(1);
 		string line;
@@ -109,7 +110,8 @@ public static class Commands
 		foreach (var c in EngineHost.Components(go))
 		{
 			var fields = c.GetType().GetFields().Where(f => !f.IsStatic);
-			Console.WriteLine("  " + c.GetType().Name + ": " + string.Join(", ", fields.Select(f => f.Name + "=" + Format(f.GetValue(c)))));
+			string off = c is Behaviour b && !b.enabled ? " (disabled)" : "";
+			Console.WriteLine("  " + c.GetType().Name + off + ": " + string.Join(", ", fields.Select(f => f.Name + "=" + Format(f.GetValue(c)))));
 		}
 	}
 

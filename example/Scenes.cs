@@ -10,9 +10,12 @@ public static class Scenes
 	public const int Levels = 4;
 
 	static GameObject corpse, sparks, explosion;
+	static bool freeVersion;
 
-	public static void Register()
+	/// <summary>With free, the menu is the free version's: FreeVersionHandler.IsFree is on.</summary>
+	public static void Register(bool free = false)
 	{
+		freeVersion = free;
 		EngineHost.AddScene(0, "menu", BuildMenu);
 		for (int i = 1; i <= Levels; i++) EngineHost.AddScene(i, "level" + i, BuildLevel);
 	}
@@ -98,6 +101,7 @@ public static class Scenes
 		sound.Clips = new[] { new AudioClip { name = "change_weapon" }, new AudioClip { name = "weapon_buy" } };
 		var buy = root.AddComponent<BuyPanelInterface>();
 		var free = root.AddComponent<FreeVersionHandler>();
+		free.IsFree = freeVersion;
 		var start = Make("StartScreen");
 		var cars = Make("CarScreen");
 		var levels = Make("LevelScreen");

@@ -329,9 +329,8 @@ public class JobTests : GameTest
 	{
 		Open();
 		Assert.True(Obj("FullVersionBadge").activeSelf);
-		Load();
-		Get<FreeVersionHandler>("Menu").IsFree = true;
-		Run("frames 1");
+		Scenes.Register(free: true);
+		Open();
 		Assert.False(Obj("FullVersionBadge").activeSelf);
 	}
 
