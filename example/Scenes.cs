@@ -10,13 +10,11 @@ public static class Scenes
 	public const int Levels = 4;
 
 	static GameObject corpse, sparks, explosion;
-	static bool freeVersion;
 
 	/// <summary>With free, the menu is the free version's: FreeVersionHandler.IsFree is on.</summary>
 	public static void Register(bool free = false)
 	{
-		freeVersion = free;
-		EngineHost.AddScene(0, "menu", BuildMenu);
+		EngineHost.AddScene(0, "menu", () => BuildMenu(free));
 		for (int i = 1; i <= Levels; i++) EngineHost.AddScene(i, "level" + i, BuildLevel);
 	}
 
@@ -87,7 +85,7 @@ public static class Scenes
 		return car;
 	}
 
-	static void BuildMenu()
+	static void BuildMenu(bool freeVersion)
 	{
 		corpse = sparks = explosion = null;
 		var root = Make("Menu");
