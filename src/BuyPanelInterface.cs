@@ -89,7 +89,8 @@ public class BuyPanelInterface : MonoBehaviour
                     currentNextButton = NextButton[i];
             }
 
-            currentNextButton.SetActive(true);
+            if (currentNextButton)
+                currentNextButton.SetActive(true);
         }
     }
 }

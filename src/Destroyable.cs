@@ -73,8 +73,6 @@ public class Destroyable : MonoBehaviour, IFilledValue
 
 		if(CurrentHP == 0)
 		{
-			// Disabling stops the OnEnable reset from happening twice and marks the car as dead.
-			enabled = false;
 			if(Corpse)
 			{
 				Corpse.Spawn(transform.position, transform.rotation);

@@ -39,7 +39,7 @@ public class MouseRotate : MonoBehaviour {
 		delta = (Input.mousePosition - prevPosition).x * Sensivity / Screen.width;
 		delta = Mathf.Clamp(delta, -MaxDelta, MaxDelta);
 		prevPosition = Input.mousePosition;
-		transform.Rotate(Vector3.up, delta * Time.deltaTime);
+		transform.Rotate(Vector3.up, delta);
 
 		// A release is checked here because OnMouseUp is not raised when the button comes up
 		// outside the collider.

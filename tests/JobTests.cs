@@ -249,6 +249,9 @@ public class JobTests : GameTest
 		Run("spawn SpawnPoint1");
 		Assert.Same(bot, Obj("Bot(Clone)"));
 		Assert.True(bot.activeSelf);
+		Run("collide Player Bot(Clone) 40", "collide Player Bot(Clone) 40", "spawn SpawnPoint1");
+		var hp = bot.GetComponent<Destroyable>();
+		Assert.Equal(hp.MaxHP, hp.CurrentHP);
 		var player = CarManager.PlayerInstance;
 		player.DestroyableObject.DecreaseHP(100);
 		Assert.Same(player, killed);
