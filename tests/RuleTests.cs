@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The rules and branches the jobs rest on, related cases grouped.</summary>
+/// <summary>The rules and branches that play rests on, related cases grouped.</summary>
 public class RuleTests : GameTest
 {
 	[Fact]

@@ -5,13 +5,13 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test a job of JOBS.md, played through the example's scenes.</summary>
-public class JobTests : GameTest
+/// <summary>One test for each thing the game offers, played through the example's scenes.</summary>
+public class PlayTests : GameTest
 {
 	static readonly string[] MenuScreens = { "StartScreen", "CarScreen", "LevelScreen", "ModeScreen" };
 
 	[Fact]
-	public void Job01_MenuFlow_FirstStartPlayGoesStraightIntoTheGame()
+	public void MenuFlow_FirstStartPlayGoesStraightIntoTheGame()
 	{
 		Open(played: false);
 		Run("click Play");
@@ -19,7 +19,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job01_MenuFlow_ScreensLeadToTheChosenLevelAndMode()
+	public void MenuFlow_ScreensLeadToTheChosenLevelAndMode()
 	{
 		Open(prefs: "LEVEL_2=1\n");
 		Assert.Equal(new[] { "StartScreen" }, Screens(MenuScreens));
@@ -37,7 +37,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job02_KeyboardAndRemoteNavigation()
+	public void KeyboardAndRemoteNavigation()
 	{
 		Open();
 		Run("key Return", "key Return");
@@ -54,7 +54,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job03_BackToTheMenuSkipsTheTitle()
+	public void BackToTheMenuSkipsTheTitle()
 	{
 		Open();
 		Assert.True(Active("StartScreen"));
@@ -64,7 +64,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job04_CarAndLoadoutChoice_KeptPerCarAndRestored()
+	public void CarAndLoadoutChoice_KeptPerCarAndRestored()
 	{
 		Open(prefs: "CAR_1=1\n");
 		Run("click Play", "click FW0", "frames 1");
@@ -92,7 +92,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job05_BuyingWithScores()
+	public void BuyingWithScores()
 	{
 		Open(prefs: "TOTAL_SCORES=120\n");
 		Run("click Play", "click FW1");
@@ -121,7 +121,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job06_Scores_SpendingKeepsTheLifetimeTotalAndTheTotalShows()
+	public void Scores_SpendingKeepsTheLifetimeTotalAndTheTotalShows()
 	{
 		Open();
 		GlobalConfig.TOTAL_SCORES = 600;
@@ -134,7 +134,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job07_LevelUnlocksAndProgress()
+	public void LevelUnlocksAndProgress()
 	{
 		Load("level1");
 		Run("frames 1", "send Game OnWon");
@@ -151,7 +151,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job08_DifficultyModifiers()
+	public void DifficultyModifiers()
 	{
 		var expected = new[] { (0.5f, 0.75f, 1.5f), (1f, 1f, 1f), (1.5f, 1.25f, 2f) };
 		foreach (EDifficulty d in Enum.GetValues(typeof(EDifficulty)))
@@ -167,7 +167,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job09_TouchGestures()
+	public void TouchGestures()
 	{
 		Open("level1");
 		var events = new System.Collections.Generic.List<string>();
@@ -177,7 +177,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job10_TouchDrivingControls()
+	public void TouchDrivingControls()
 	{
 		GlobalConfig.CURRENT_SETUP.FirstWeapon = 0;
 		Open("level1");
@@ -209,7 +209,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job11_TurningTheCarModel()
+	public void TurningTheCarModel()
 	{
 		Open();
 		Run("click Play", "mouse 0 0", "press Car0", "mouse 640 0");
@@ -220,7 +220,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job12_CollisionDamage_ArmoredPlayerRams()
+	public void CollisionDamage_ArmoredPlayerRams()
 	{
 		GlobalConfig.CURRENT_SETUP = new CarSetup { HasArmor = true, ArmorDamageAdd = 2 };
 		Open("level1");
@@ -235,7 +235,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job13_CarDestruction()
+	public void CarDestruction()
 	{
 		Open("level1");
 		CarManager killed = null;
@@ -259,7 +259,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job14_BotSpawning()
+	public void BotSpawning()
 	{
 		Open("level1");
 		var bots = BotManager.Instance;
@@ -276,7 +276,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job15_GameEnd_TimeOutWinsOnce()
+	public void GameEnd_TimeOutWinsOnce()
 	{
 		GlobalConfig.CURRENT_LEVEL = 1;
 		Open("level2");
@@ -293,7 +293,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job16_PauseResumeRestartAndMenu()
+	public void PauseResumeRestartAndMenu()
 	{
 		Open("level1");
 		Run("click Pause");
@@ -316,7 +316,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job17_NewDay()
+	public void NewDay()
 	{
 		Load(editor: true);
 		Run("frames 2");
@@ -328,7 +328,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job18_FreeVersionHidesItsObjects()
+	public void FreeVersionHidesItsObjects()
 	{
 		Open();
 		Assert.True(Obj("FullVersionBadge").activeSelf);
@@ -338,7 +338,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job19_UIThatFollowsAState()
+	public void UIThatFollowsAState()
 	{
 		Open();
 		Assert.False(Get<Image>("SettingsPanel").enabled);
@@ -354,7 +354,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job20_CustomNotificationDate()
+	public void CustomNotificationDate()
 	{
 		Assert.Equal(new DateTime(2026, 12, 24, 18, 0, 0), new CustomEvent { Year = 2026, Month = 12, Day = 24 }.Date);
 		Assert.Throws<ArgumentOutOfRangeException>(() => new CustomEvent { Year = 2026, Month = 2, Day = 30 }.Date);
