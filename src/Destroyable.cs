@@ -91,6 +91,6 @@ public class Destroyable : MonoBehaviour, IFilledValue
 			}
 		}
 
-		nvalue = (float)CurrentHP / (float)MaxHP;
+		nvalue = (float)CurrentHP / MaxHP;
 	}
 }

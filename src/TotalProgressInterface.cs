@@ -17,7 +17,7 @@ public class TotalProgressInterface : MonoBehaviour {
 		}
 		// Each level counts at most 2 progress points. For example, 6 points over 4 levels gives
 		// 6/8, which is 75%.
-		return (((float)res / (float)(Levels*2)) * 100).ToString() + "%";
+		return (((float)res / (Levels*2)) * 100).ToString() + "%";
 	}
 	
 	// Update is called once per frame
