@@ -43,21 +43,21 @@ public class CollisionDamager : MonoBehaviour
 		if(CheckTag(other.gameObject.tag))
 		{
 			// Relative speed of the two bodies, so a head-on hit counts both cars' speeds.
-			float val = other.relativeVelocity.magnitude;
+			float speed = other.relativeVelocity.magnitude;
 
-			CarManager inst = null;
+			CarManager dealer = null;
 			if(other.gameObject.tag == "Player")
 			{
 				// Only a player hit passes a dealer, so armor can raise ramming damage only when
 				// the player is the one hitting.
-				inst = CarManager.PlayerInstance;
+				dealer = CarManager.PlayerInstance;
 			}
 
-			if(val > MinVelocity)
+			if(speed > MinVelocity)
 			{
 				// Scaled speed is clamped to the damage range: 10 m/s times 0.5 gives 5, and 40
 				// m/s gives 20, capped at 15.
-				HPObject.DecreaseHP((int)Mathf.Clamp(val * VelocityCoeff, MinDamage, MaxDamage), inst, true);
+				HPObject.DecreaseHP((int)Mathf.Clamp(speed * VelocityCoeff, MinDamage, MaxDamage), dealer, true);
 			}
 
 			if(DamagePrefab)

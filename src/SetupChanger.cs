@@ -174,13 +174,13 @@ public class SetupChanger : MonoBehaviour {
 	void SetHardlocked () {
 		// If weapon 0 is locked, the whole weapon row is hard-locked and its next button is
 		// disabled.
-		bool fwh0 = GlobalConfig.FirstWeaponIsUnlocked(Current, index, 0);
-		bool swh0 = GlobalConfig.SecondWeaponIsUnlocked(Current, index, 0);
+		bool firstWeapon0Unlocked = GlobalConfig.FirstWeaponIsUnlocked(Current, index, 0);
+		bool secondWeapon0Unlocked = GlobalConfig.SecondWeaponIsUnlocked(Current, index, 0);
 
-		NextFirstWeaponHardlock.gameObject.SetActive(!fwh0);
-		NextFirstWeapon.interactable = fwh0;
-		NextSecondWeaponHardlock.gameObject.SetActive(!swh0);
-		NextSecondWeapon.interactable = swh0;
+		NextFirstWeaponHardlock.gameObject.SetActive(!firstWeapon0Unlocked);
+		NextFirstWeapon.interactable = firstWeapon0Unlocked;
+		NextSecondWeaponHardlock.gameObject.SetActive(!secondWeapon0Unlocked);
+		NextSecondWeapon.interactable = secondWeapon0Unlocked;
 	}
 
 	/// <summary>

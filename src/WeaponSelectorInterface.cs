@@ -13,8 +13,8 @@ public class WeaponSelectorInterface : MonoBehaviour {
 	public WeaponStatsInterface Stats;
 
 	bool state = false;
-	CarManager prevC;
-	CarManager c;
+	CarManager prevCar;
+	CarManager car;
 
 	void Awake () {
 		SelectedElement.SetActive(false);
@@ -22,18 +22,18 @@ public class WeaponSelectorInterface : MonoBehaviour {
 
 	void Update () {
 		if (SetupChanger.Instance && SetupChanger.Instance.Current) {
-			c = SetupChanger.Instance.Current;
-			state = (Type == WeaponSet.First) ? (c.Setup.FirstWeapon == Index) : (c.Setup.SecondWeapon == Index);
+			car = SetupChanger.Instance.Current;
+			state = (Type == WeaponSet.First) ? (car.Setup.FirstWeapon == Index) : (car.Setup.SecondWeapon == Index);
 			// The marker is refreshed on selection change or car change, so the stats follow the
 			// newly shown car.
-			if (state != SelectedElement.activeSelf || (prevC != null && prevC != c)) {
+			if (state != SelectedElement.activeSelf || (prevCar != null && prevCar != car)) {
 				SelectedElement.SetActive(state);
 				// Index -1 means no weapon, so the stats keep their last value.
 				if (Index >= 0 && state) {
-					Stats.Value = (Type == WeaponSet.First) ?  c.FirstWeapon.HeatShooter.Damage : c.SecondWeapon.ClipsShooter.BulletPrefab.GetComponent<Bullet>().Damage;
+					Stats.Value = (Type == WeaponSet.First) ?  car.FirstWeapon.HeatShooter.Damage : car.SecondWeapon.ClipsShooter.BulletPrefab.GetComponent<Bullet>().Damage;
 				}
 			}
-			prevC = c;
+			prevCar = car;
 		}
 	}
 
